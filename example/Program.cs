@@ -8,6 +8,15 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        Start(args);
+        string line;
+        while ((line = Console.ReadLine()) != null) { Run(line); }
+        return 0;
+    }
+
+    // The boot scene, its first frame, then setHeightScreen as the native side sends it.
+    public static void Start(string[] args)
+    {
         Application.platform = Array.IndexOf(args, "--editor") >= 0 ? RuntimePlatform.LinuxEditor : RuntimePlatform.Android;
         string prefs = Option(args, "--prefs");
         if (prefs != null) { PlayerPrefs.Open(prefs); }
@@ -18,23 +27,22 @@ public static class Program
         Engine.Build(Scenes.BuildBootScene);
         Engine.Step();
         GameObject.Find("kSceneManager").SendMessage("setHeightScreen", Screen.height.ToString());
+    }
 
-        string line;
-        while ((line = Console.ReadLine()) != null)
+    // One command line: tap X Y, drag X1 Y1 X2 Y2, key NAME, wait SECONDS, screen, # comment.
+    public static void Run(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) { return; }
+        Console.WriteLine("> " + line.Trim());
+        try
         {
-            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#")) { continue; }
-            Console.WriteLine("> " + line.Trim());
-            try
-            {
-                Run(words);
-            }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
-            {
-                Console.WriteLine("? " + e.Message);
-            }
+            Run(words);
         }
-        return 0;
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+        {
+            Console.WriteLine("? " + e.Message);
+        }
     }
 
     private static void Run(string[] words)

@@ -275,6 +275,9 @@ namespace GiantRun {
 			}
 
 			_playerModel.transform.position = pos;			
+
+			// 床
+			((BoxCollider)_PlanePath.GetComponent(typeof(BoxCollider))).isTrigger = false;
 		}
 
 		// 穴に行った場合、床のcollider trigger on
