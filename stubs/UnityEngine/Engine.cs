@@ -25,8 +25,11 @@ namespace UnityEngine
         private static readonly Dictionary<string, Action> s_levels = new Dictionary<string, Action>();
         private static List<MonoBehaviour> s_building;
 
-        // Host side: what the engine prints (logs, sounds, calls to the Java side).
-        public static Action<string> Print = Console.WriteLine;
+        // What the engine prints: logs, sounds, calls to the Java side.
+        internal static void Print(string line)
+        {
+            Console.WriteLine(line);
+        }
 
         public static void RegisterLevel(string name, Action build)
         {

@@ -241,6 +241,20 @@ public class RunTests
     }
 
     [Fact]
+    public void ContinueAfterAFallIntoAHoleRunsOnTheFloorAgain()
+    {
+        Game game = new Game("--seed", "4");
+        PlayerPrefs.SetInt("kGem", 1);
+        game.StartRun(false);
+        game.Run("wait 10", "tap 480 450");
+
+        game.Run("wait 4");
+
+        Assert.Equal(GameState.Play, Game.Field(Game.Find<GameController>(), "_state"));
+        Assert.Contains("StickMan (0.0, 0.6, 1.9)", game.Screen());
+    }
+
+    [Fact]
     public void SkipShowsTheResultWithTheDistance()
     {
         Game game = new Game("--seed", "1");
