@@ -267,7 +267,7 @@ namespace UnityEngine
         // float: max inclusive.
         public static float Range(float min, float max)
         {
-            return min + (float)s_random.NextDouble() * (max - min);
+            return min + (float)(s_random.Next() / (double)(int.MaxValue - 1)) * (max - min);
         }
 
         public static Vector3 insideUnitSphere

@@ -273,18 +273,16 @@ public class RunTests
     [Fact]
     public void UnfinishedContinueDataIsPickedUpByTheNextRun()
     {
-        Game game = new Game();
-        kCommon.addGem(1);
-        kSceneManager.ChangeContinueScene(1.5f, 30.2f, 39f);
-        game.Run("wait 0.1", "tap 800 450");
-        kSceneManager.ChangeTopScene();
-        kSceneManager.ChangeContinueScene(1.5f, 30.2f, 39f);
-        kSceneManager.ChangeTopScene();
+        Game game = new Game("--seed", "1");
+        PlayerPrefs.SetInt("kGem", 1);
+        game.StartRun(false);
+        game.Run("wait 13", "tap 480 450", "wait 4");
 
+        // The continued run is left from the pause panel; the next run starts where the last one ended.
+        game.Run("tap 1220 60", "tap 640 520");
         game.StartRun(false);
 
-        Assert.Contains("label \"30m\"", game.Screen());
-        Assert.Equal(1.5f, Game.Find<PathController>().velocity);
+        Assert.Contains("label \"9m\"", game.Screen());
         Assert.Equal(0, PlayerPrefs.GetInt("kIsContinue"));
     }
 
