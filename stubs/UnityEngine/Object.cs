@@ -200,11 +200,6 @@ namespace UnityEngine
             set { _gameObject.name = value; }
         }
 
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
-        }
-
         // Called when code adds the component (not when it is copied).
         internal virtual void Attached()
         {
