@@ -9,6 +9,7 @@ namespace UnityEngine
     public class Object
     {
         internal bool _destroyed;
+        internal bool _keep;
         private string _name;
 
         public virtual string name
@@ -62,8 +63,6 @@ namespace UnityEngine
         {
             target._keep = true;
         }
-
-        internal bool _keep;
 
         public static Object FindObjectOfType(Type type)
         {
