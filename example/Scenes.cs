@@ -53,7 +53,6 @@ public static class Scenes
         Set(path, "_diamond", diamond);
         Set(path, "_dObstacle", 4f);
 
-        GameController gameController = null;
         PlayerController player = new GameObject("Player").AddComponent<PlayerController>();
         GameObject stickMan = Model("StickMan", player.transform, new Vector3(0, 0.61f, 1.5f), "StickMan_Run", "StickMan_Jump", "StickMan_Beatup");
         stickMan.AddComponent<Rigidbody>();
@@ -70,7 +69,7 @@ public static class Scenes
         EnemyController enemy = new GameObject("Giant").AddComponent<EnemyController>();
         Set(enemy, "_enemyModel", Model("GiantModel", enemy.transform, new Vector3(0, 0.61f, -0.5f), "Giant_IDE", "Giant_Run", "Giant_Beat"));
 
-        gameController = new GameObject("GameController").AddComponent<GameController>();
+        GameController gameController = new GameObject("GameController").AddComponent<GameController>();
         Set(player, "_gameCTRL", gameController);
         Set(playerCollider, "_gameCTRL", gameController);
         Set(gameController, "_player", player);

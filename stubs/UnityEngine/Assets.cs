@@ -68,9 +68,9 @@ namespace UnityEngine
             _width = image.Width;
             _height = image.Height;
             _pixels = new Color[_width * _height];
+            byte[] d = image.Data;
             for (int i = 0; i < _pixels.Length; i++)
             {
-                byte[] d = image.Data;
                 _pixels[i] = new Color(d[i * 4] / 255f, d[i * 4 + 1] / 255f, d[i * 4 + 2] / 255f, d[i * 4 + 3] / 255f);
             }
         }
