@@ -52,12 +52,12 @@ public class UiTests
         Assert.Equal("image SoundOn at (0, 0, 100, 100)", Draw(sound, 1)[0]);
 
         // Animated: the next image each 0.5 s at 60 frames a second.
-        kAnimationButton play = new kAnimationButton("Games/Images/1,Games/Images/2;0,0,10,10;btnPlayGame_Click;0.5", 1, Vector2.zero);
-        string[] frames = Draw(play, 31);
-        Assert.Equal("image 2 at (0, 0, 10, 10)", frames[0]);
-        Assert.Equal("image 2 at (0, 0, 10, 10)", frames[29]);
-        Assert.Equal("image 1 at (0, 0, 10, 10)", frames[30]);
-        Assert.Equal("btnPlayGame_Click", play.methodName);
+        kAnimationButton adButton = new kAnimationButton("Basecode/Images/AMoAd1,Basecode/Images/AMoAd2;0,0,10,10;btnAMoAd_Click;0.5", 1, Vector2.zero);
+        string[] frames = Draw(adButton, 31);
+        Assert.Equal("image AMoAd2 at (0, 0, 10, 10)", frames[0]);
+        Assert.Equal("image AMoAd2 at (0, 0, 10, 10)", frames[29]);
+        Assert.Equal("image AMoAd1 at (0, 0, 10, 10)", frames[30]);
+        Assert.Equal("btnAMoAd_Click", adButton.methodName);
 
         kAnimationImageControl hint = new kAnimationImageControl("Games/Images/H1,Games/Images/H2;0,0,10,10;0.5", 1, Vector2.zero);
         Assert.Equal("image H2 at (0, 0, 10, 10)", Draw(hint, 1)[0]);

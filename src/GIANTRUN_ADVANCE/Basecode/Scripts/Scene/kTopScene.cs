@@ -58,7 +58,7 @@ class kTopScene : kScene
         adv.GASendEvent(kGAViewType.top, kGALabelType.EventTwitterID);
     }
     
-    public void btnPlayGame_Click(kControl sender) 
+    public void btnPlayGame_Click(kButtonControl sender) 
     {
         kSceneManager.ChangeGameScene();
     }
