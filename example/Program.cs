@@ -14,7 +14,7 @@ public static class Program
         return 0;
     }
 
-    // The boot scene, its first frame, then setHeightScreen as the native side sends it.
+    // The boot scene, its first frame, then setHeightScreen as a phone's native side sends it (the editor has none).
     public static void Start(string[] args)
     {
         Application.platform = Array.IndexOf(args, "--editor") >= 0 ? RuntimePlatform.LinuxEditor : RuntimePlatform.Android;
@@ -26,7 +26,7 @@ public static class Program
         Engine.RegisterLevel("GameScene", Scenes.BuildGameScene);
         Engine.Build(Scenes.BuildBootScene);
         Engine.Step();
-        GameObject.Find("kSceneManager").SendMessage("setHeightScreen", Screen.height.ToString());
+        if (!Application.isEditor) { GameObject.Find("kSceneManager").SendMessage("setHeightScreen", Screen.height.ToString()); }
     }
 
     // One command line: tap X Y, drag X1 Y1 X2 Y2, key NAME, wait SECONDS, screen, # comment.

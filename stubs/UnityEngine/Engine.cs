@@ -59,7 +59,7 @@ namespace UnityEngine
             }
         }
 
-        // One frame: physics, Start, Update, coroutines, OnGUI, then deferred Destroy and level loads.
+        // One frame: physics, Start, Update, coroutines, OnGUI (Layout, then Repaint), then deferred Destroy and level loads.
         public static void Step()
         {
             Time.Advance();
@@ -86,12 +86,16 @@ namespace UnityEngine
                 }
             }
             GUI.s_draws.Clear();
-            foreach (MonoBehaviour behaviour in s_behaviours.ToArray())
+            foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
             {
-                if (behaviour._started && !behaviour._destroyed)
+                Event.current = new Event { type = type };
+                foreach (MonoBehaviour behaviour in s_behaviours.ToArray())
                 {
-                    GUIUtility.s_angle = 0;
-                    Send(behaviour, "OnGUI", null);
+                    if (behaviour._started && !behaviour._destroyed)
+                    {
+                        GUIUtility.s_angle = 0;
+                        Send(behaviour, "OnGUI", null);
+                    }
                 }
             }
             while (s_toDestroy.Count > 0)

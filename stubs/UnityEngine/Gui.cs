@@ -40,6 +40,19 @@ namespace UnityEngine
         public FontStyle fontStyle;
     }
 
+    public enum EventType
+    {
+        Repaint = 7,
+        Layout = 8
+    }
+
+    // The GUI event that OnGUI runs for: each frame a Layout, then a Repaint, as Unity sends them.
+    public class Event
+    {
+        public static Event current;
+        public EventType type;
+    }
+
     // Host side: one draw of the frame, in GUI coordinates (origin top-left).
     public class GUIDraw
     {
@@ -66,8 +79,10 @@ namespace UnityEngine
             get { return s_draws.ToArray(); }
         }
 
+        // As in Unity, only the Repaint event draws.
         public static void DrawTexture(Rect position, Texture image)
         {
+            if (Event.current.type != EventType.Repaint) { return; }
             if (image == null)
             {
                 Debug.LogWarning("GUI.DrawTexture: the texture is null, nothing is drawn");
@@ -78,6 +93,7 @@ namespace UnityEngine
 
         public static void Label(Rect position, string text, GUIStyle style)
         {
+            if (Event.current.type != EventType.Repaint) { return; }
             s_draws.Add(new GUIDraw { rect = position, text = text, angle = GUIUtility.s_angle });
         }
     }

@@ -235,7 +235,8 @@ public class RunTests
         Assert.Contains("label \"1x\"", countdown);
         Assert.Contains("StickMan (0.0, 0.6, 1.5) playing StickMan_Run", countdown);
 
-        game.Run("wait 3");
+        Assert.Contains("image 3 at", game.Run("wait 2", "screen"));
+        game.Run("wait 1");
         Assert.Equal(GameState.Play, Game.Field(Game.Find<GameController>(), "_state"));
         Assert.Contains("label \"10m\"", game.Run("wait 1", "screen"));
     }

@@ -124,4 +124,13 @@ public class TopSceneTests
         // Screen y 238 is GUI y 630 on a view 868 high: the How-to button.
         Assert.Contains("kAdvManager_ShowAdvManual", game.Run("tap 140 530"));
     }
+
+    [Fact]
+    public void WithoutSetHeightScreenTouchesTurnIntoGuiPointsWithTheScreenHeight()
+    {
+        Game game = new Game("--editor");
+
+        // The editor has no native side to send setHeightScreen: GUI y 630 is still the How-to button.
+        Assert.Contains("image ManualScene", game.Run("tap 140 630", "screen"));
+    }
 }

@@ -68,6 +68,8 @@ public class UiTests
         Assert.Null(Draw(rank, 1)[0]);
         rank.setIndex(2);
         Assert.Equal("image Rank3 at (5, 5, 20, 20)", Draw(rank, 1)[0]);
+        rank.hidden = true;
+        Assert.Null(Draw(rank, 1)[0]);
     }
 
     [Fact]
@@ -128,10 +130,10 @@ public class UiTests
         Assert.Equal(1, root.indexOfView(second));
         Assert.Equal(-1, root.indexOfView(outOfRange));
         Assert.Null(root.viewAtIndex(2));
-        Assert.False(root.hitTest(Vector2.zero));
+        Assert.True(root.hitTest(new Vector2(50, 50)));
         root.removeViewAtIndex(0);
         root.removeView(second);
-        Assert.True(root.hitTest(Vector2.zero));
+        Assert.False(root.hitTest(new Vector2(150, 50)));
     }
 
     [Fact]

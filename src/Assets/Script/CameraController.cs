@@ -93,6 +93,8 @@ namespace GiantRun
 					   _originRotation.w + Random.Range(-_shake_intensity,_shake_intensity) * .2f);
 					_shake_intensity -= _shake_decay;
 				} else {
+					// back to the origin, then shake again from there
+					Shake(0, 0);
 					Shake();
 				}
 			}
@@ -110,6 +112,10 @@ namespace GiantRun
 				_shake_decay = decay;
 				_state = CameraState.Shake;
 			} else {
+				if (_state == CameraState.Shake) {
+					_mainCamera.transform.position = _originPosition;
+					_mainCamera.transform.rotation = _originRotation;
+				}
 				_state = CameraState.None;
 			}
 		}

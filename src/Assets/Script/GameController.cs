@@ -147,7 +147,7 @@ namespace GiantRun
 
         void OnGUI()
         {
-			if(Application.isEditor){
+			if(Application.isEditor && Event.current.type == EventType.Repaint){
 				if(Input.GetKeyUp(KeyCode.F)){
 					Dash();
 				}

@@ -61,7 +61,10 @@ public class kAnimationButton : kControl
                 }
             }
             
-            _eplased += Time.deltaTime;
+            if (Event.current.type == EventType.Repaint)
+            {
+                _eplased += Time.deltaTime;
+            }
             
             GUI.DrawTexture(_frame, _textures[_curIndex]);
         }

@@ -54,7 +54,10 @@ public class kAnimationImageControl : kControl
                 }
             }
             
-            _eplased += Time.deltaTime;
+            if (Event.current.type == EventType.Repaint)
+            {
+                _eplased += Time.deltaTime;
+            }
             
             GUI.DrawTexture(_frame, _textures[_curIndex]);
         }

@@ -35,6 +35,8 @@ public class kSelectionImageControl : kImageControl
     //---------------------------------------------------
     public override void render()
     {
+        if (_hidden) { return; }
+        
         if (_curTexture != null)
         {
             GUI.DrawTexture(_frame, _curTexture);

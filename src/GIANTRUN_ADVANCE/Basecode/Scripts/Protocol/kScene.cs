@@ -86,7 +86,7 @@ public class kScene : kProtocol {
     /// <param name="index">位置</param>
     public void insertView(kControl control, int index) 
     {
-        if (0 <= index && index < _controls.Count) 
+        if (0 <= index && index <= _controls.Count) 
         {
             _controls.Insert(index, control);
         }

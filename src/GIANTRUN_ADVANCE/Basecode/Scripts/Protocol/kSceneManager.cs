@@ -116,7 +116,7 @@ public class kSceneManager : MonoBehaviour
             _heightScreen = Screen.height;
         }
         else {
-            _heightScreen = Screen.width;
+            _heightScreen = Screen.height;
         }
 
         _isSoundOn = false;

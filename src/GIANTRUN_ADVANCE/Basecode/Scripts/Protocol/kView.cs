@@ -67,7 +67,7 @@ public class kView
     /// <param name="index">挿入の場所</param>
     public void insertView(kView view, int index)
     {
-        if (0 <= index && index < _subviews.Count)
+        if (0 <= index && index <= _subviews.Count)
         {
             _subviews.Insert(index, view);
             view.setSuperView(this);
@@ -136,10 +136,10 @@ public class kView
         {
             if (child.hitTest(point)) 
             {
-                return false;
+                return true;
             }
         }
-        return true;
+        return _frame.Contains(point);
     }
 
     /// <summary>

@@ -228,7 +228,7 @@ namespace GiantRun {
 			}
 			else if (_state == PlayerState.Jump) {
 				_playerModel.rigidbody.AddForce(new Vector3(0f, 2f, 0f), ForceMode.VelocityChange);
-				_state = PlayerState.Jump2;
+				state = PlayerState.Jump2;
 			}
 			
 			// 床

@@ -27,7 +27,9 @@ public class kCountDownAnimation : MonoBehaviour {
 		if (_index > 2) {
 			return;
 		}
-		_eplased += Time.deltaTime;
+		if (Event.current.type == EventType.Repaint) {
+			_eplased += Time.deltaTime;
+		}
 		
 		float dWidth = (238f/2)*_eplased;
 		float dHeight = (264f/2)*_eplased;

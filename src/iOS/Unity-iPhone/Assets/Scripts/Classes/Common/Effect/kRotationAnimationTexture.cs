@@ -59,7 +59,7 @@ public class kRotationAnimationTexture : MonoBehaviour {
 			return;
 		}
 
-		float delta = Time.deltaTime;	
+		float delta = Event.current.type == EventType.Repaint ? Time.deltaTime : 0;
 		_eplased += delta;
 		if (_eplased > _duration) {
 			_direct = _direct * (-1);
