@@ -9,7 +9,7 @@ public class CommonTests
     [Fact]
     public void ParsesPositionsSizesFramesAndColors()
     {
-        Assert.Equal(new Vector3(20, 40, 0), (Vector3)kCommon.convertPosistion("10,20", 2));
+        Assert.Equal(new Vector3(20, 40, 0), (Vector3)kCommon.convertPosition("10,20", 2));
         kSize size = kCommon.convertSize("3,4", 2);
         Assert.Equal(new[] { 6f, 8f }, new[] { size.width, size.height });
         Assert.Equal(new Rect(7, 9, 6, 8), kCommon.convertFrame("1,2,3,4", 2, new Vector2(5, 5)));
@@ -28,7 +28,7 @@ public class CommonTests
     [Fact]
     public void BadFormatsAreRefusedOrLeftEmpty()
     {
-        Assert.Throws<ArgumentException>(() => kCommon.convertPosistion("10"));
+        Assert.Throws<ArgumentException>(() => kCommon.convertPosition("10"));
         Assert.Throws<ArgumentException>(() => kCommon.convertSize("1,2,3"));
         Assert.Equal(new Rect(), kCommon.convertFrame("1,2,3"));
     }

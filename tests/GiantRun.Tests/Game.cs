@@ -19,8 +19,8 @@ public sealed class Game
             UnityEngine.Object.Destroy(obj);
         }
         Engine.Step();
-        typeof(kSceneManager).GetField("s_Instanse", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(kAdvManager).GetField("s_Instanse", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(kSceneManager).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(kAdvManager).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Time.timeScale = 1f;
         Console.SetOut(_out);
         PlayerPrefs.Open(Path.GetTempFileName());

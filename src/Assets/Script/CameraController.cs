@@ -11,7 +11,7 @@ namespace GiantRun
 		private static int s_MaxZoom = 2;
 
 		private float _duration;
-		private float _eplased;
+		private float _elapsed;
 		private Vector3 _offset;
 
 		private Vector3 _originPosition;
@@ -25,7 +25,7 @@ namespace GiantRun
             _defaultOffset = new Vector3(1.0f, 0.3f, 0.4f);
 			_mainCamera = Camera.main;
 			_zoomLevel = 0;
-			_eplased = _duration = 0;
+			_elapsed = _duration = 0;
 			_state = CameraState.None;
 		}
 
@@ -71,9 +71,9 @@ namespace GiantRun
 			if (_state == CameraState.Animation) {
 				Vector3 position = _mainCamera.transform.position;
 				float deltaTime = Time.deltaTime;
-				_eplased += deltaTime;
+				_elapsed += deltaTime;
 
-				if (_eplased >= _duration) {
+				if (_elapsed >= _duration) {
 					_state = CameraState.None;
 					_offset = Vector3.zero;
 				}
@@ -123,7 +123,7 @@ namespace GiantRun
 		private void zoom(Vector3 offset, float duration){
 			_offset = offset;
 			_duration = duration;
-			_eplased = 0;
+			_elapsed = 0;
 			_state = CameraState.Animation;
 		}
 	}

@@ -82,8 +82,8 @@ namespace GiantRun
 		// Update is called once per frame
 		void Update () 
 		{
-			float dt = Time.timeScale;
-			if (dt == 0) {
+			float timeScale = Time.timeScale;
+			if (timeScale == 0) {
 				return;
 			}
 
@@ -106,10 +106,10 @@ namespace GiantRun
 					if (Input.touchCount > 0) {
 						Touch[] listTouch = Input.touches;
 
-						foreach (Touch touchDragment in listTouch) {
-							TouchPhase touchPhase = touchDragment.phase;
+						foreach (Touch touch in listTouch) {
+							TouchPhase touchPhase = touch.phase;
 							if (touchPhase == TouchPhase.Began) {
-								TouchDown (touchDragment.position);
+								TouchDown (touch.position);
 							}
 						}
 					}

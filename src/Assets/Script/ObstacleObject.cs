@@ -6,7 +6,7 @@ public class ObstacleObject
 	protected ObstacleState _state;
 	protected GameObject _gameObject;
     protected Vector3 _velocity;
-	protected Vector3 _rotateVelodity;
+	protected Vector3 _rotateVelocity;
 
     public ObstacleObject()
     {
@@ -70,9 +70,9 @@ public class ObstacleObject
 			_gameObject.transform.position = position;
 			
 			Vector3 rotation = _gameObject.transform.eulerAngles;
-			rotation.x += _rotateVelodity.x * deltaTime;
-			rotation.y += _rotateVelodity.y * deltaTime;
-			rotation.z += _rotateVelodity.z * deltaTime;
+			rotation.x += _rotateVelocity.x * deltaTime;
+			rotation.y += _rotateVelocity.y * deltaTime;
+			rotation.z += _rotateVelocity.z * deltaTime;
 			
 			_gameObject.transform.eulerAngles = rotation;
 			if(Mathf.Abs(position.x) >= 1.0f) {
@@ -115,8 +115,8 @@ public class ObstacleObject
 		_velocity.y = Random.Range(2.0f, 4.0f);
 		_velocity.z = Random.Range(0.5f, 1.2f);
 		
-		_rotateVelodity.x = Random.Range(-120.0f,120.0f);
-		_rotateVelodity.y = Random.Range(-120.0f,120.0f);
-		_rotateVelodity.z = Random.Range(-120.0f,120.0f);
+		_rotateVelocity.x = Random.Range(-120.0f,120.0f);
+		_rotateVelocity.y = Random.Range(-120.0f,120.0f);
+		_rotateVelocity.z = Random.Range(-120.0f,120.0f);
     }
 }

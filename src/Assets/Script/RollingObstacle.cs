@@ -36,8 +36,8 @@ class RollingObstacle : ObstacleObject
 		_velocity.y = Random.Range(0.5f, 1.2f);
 		_velocity.z = Random.Range(2.0f, 4.0f);
 		
-		_rotateVelodity.x = Random.Range(-120.0f,120.0f);
-		_rotateVelodity.y = Random.Range(-120.0f,120.0f);
-		_rotateVelodity.z = Random.Range(-120.0f,120.0f);
+		_rotateVelocity.x = Random.Range(-120.0f,120.0f);
+		_rotateVelocity.y = Random.Range(-120.0f,120.0f);
+		_rotateVelocity.z = Random.Range(-120.0f,120.0f);
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class kAdvManager : MonoBehaviour
 {
     //管理用インスタンス
-    private static kAdvManager s_Instanse = null;
+    private static kAdvManager s_Instance = null;
     
     private RuntimePlatform _platform;
     
@@ -22,7 +22,7 @@ public class kAdvManager : MonoBehaviour
     //---------------------------------------------------
     public static kAdvManager shareInstance()
     {
-        return s_Instanse;
+        return s_Instance;
     }
 
 	//---------------------------------------------------
@@ -30,8 +30,8 @@ public class kAdvManager : MonoBehaviour
     //---------------------------------------------------
     public void Awake()
     {
-        if (s_Instanse == null) {
-            s_Instanse = this;
+        if (s_Instance == null) {
+            s_Instance = this;
             DontDestroyOnLoad(gameObject) ;
         }
         else {
@@ -136,7 +136,7 @@ public class kAdvManager : MonoBehaviour
 
     }
 
-    public void showAdvContinuScene()
+    public void showAdvContinueScene()
     {
 	    if(_platform == RuntimePlatform.Android){
 		    AndroidJavaClass kAdvController = new AndroidJavaClass("com.syrovik.kadvmanager.kAdvController");

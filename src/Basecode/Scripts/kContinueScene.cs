@@ -44,6 +44,6 @@ public class kContinueScene : kScene
     //------------------------------
     public void btnAMoAd_Click(kControl sender)
     {
-        kSceneManager.shareInstanse().advManager.showGameSelection();
+        kSceneManager.shareInstance().advManager.showGameSelection();
     }    
 }

@@ -22,8 +22,8 @@ class kGameScene : kScene
         
         Vector2 hiddenOffset = Vector2.zero;
         //----------------
-        TextAsset     _ta     = (TextAsset)Resources.Load("Basecode/Datas/StopScene");
-        XmlReader _reader = XmlReader.Create(new StringReader(_ta.text));
+        TextAsset textAsset = (TextAsset)Resources.Load("Basecode/Datas/StopScene");
+        XmlReader reader = XmlReader.Create(new StringReader(textAsset.text));
         
         string cClassName;
         string cProperties;
@@ -32,19 +32,19 @@ class kGameScene : kScene
         int cCnt = 0;
         
         kControl control;
-        while (_reader.Read())
+        while (reader.Read())
         {
-            if (_reader.Name == "control" )
+            if (reader.Name == "control" )
             {
-	            if(_reader.AttributeCount <= 0){
+	            if(reader.AttributeCount <= 0){
 		            continue;
 		        }
 		        
                 //Control
-                cClassName = _reader.GetAttribute( "class" );
+                cClassName = reader.GetAttribute( "class" );
                 cType = System.Type.GetType(cClassName);
                 if(cType != null){
-	                cProperties = _reader.GetAttribute( "data" );
+	                cProperties = reader.GetAttribute( "data" );
 	                //Create
 	                if(cCnt < 5){
 	                    control = (kControl)System.Activator.CreateInstance(cType, new object[] { cProperties, _scale, _scaleOffset });
@@ -55,13 +55,13 @@ class kGameScene : kScene
 	            addControl(control);
 		        }
 		        cCnt++;
-            }else if (_reader.Name == "Scene" )
+            }else if (reader.Name == "Scene" )
             {
-                if(_reader.AttributeCount <= 0){
+                if(reader.AttributeCount <= 0){
                     continue;
                 }
                 
-                kSize sceneSize = kCommon.convertSize(_reader.GetAttribute( "size" ),_scale);
+                kSize sceneSize = kCommon.convertSize(reader.GetAttribute( "size" ),_scale);
                 
                 hiddenOffset.x = _scaleOffset.x + (_size.width - sceneSize.width) / 2;
                 hiddenOffset.y = _scaleOffset.y + (_size.height - sceneSize.height) / 2;

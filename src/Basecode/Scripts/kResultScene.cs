@@ -6,8 +6,8 @@ class kResultScene : kScene
 
     public kResultScene(string size):base(size)
     {
-        kAdvManager _advManager = kSceneManager.shareInstanse().advManager;
-        _advManager.GASendView(kGAViewType.result);
+        kAdvManager advManager = kSceneManager.shareInstance().advManager;
+        advManager.GASendView(kGAViewType.result);
 
     }
 
@@ -49,35 +49,35 @@ class kResultScene : kScene
     public void btnTop_Click(kButtonControl sender)
     {
         kSceneManager.ChangeTopScene();
-        kAdvManager _advManager = kSceneManager.shareInstanse().advManager;
-        _advManager.GASendEvent(kGAViewType.result, kGALabelType.EventTopID);
-        _advManager.GASendView(kGAViewType.top);
+        kAdvManager advManager = kSceneManager.shareInstance().advManager;
+        advManager.GASendEvent(kGAViewType.result, kGALabelType.EventTopID);
+        advManager.GASendView(kGAViewType.top);
         
     }
 
     public void btnGamefeat_Click(kButtonControl sender)
     {
-        kSceneManager.shareInstanse().advManager.showGameFeat();
+        kSceneManager.shareInstance().advManager.showGameFeat();
     }
 
     public void btnMiberixGame_Click(kButtonControl sender)
     {
-        kAdvManager _advManager = kSceneManager.shareInstanse().advManager;
-        _advManager.showMiberixGame();
-        _advManager.GASendEvent(kGAViewType.result, kGALabelType.EventMiberixID);
-        _advManager.GASendView(kGAViewType.miberixgames);
+        kAdvManager advManager = kSceneManager.shareInstance().advManager;
+        advManager.showMiberixGame();
+        advManager.GASendEvent(kGAViewType.result, kGALabelType.EventMiberixID);
+        advManager.GASendView(kGAViewType.miberixgames);
     }
 
     public void btnTwitter_Click(kButtonControl sender)
     {
-        kAdvManager _advManager = kSceneManager.shareInstanse().advManager;
-        _advManager.showTwitter(_score);
-        _advManager.GASendEvent(kGAViewType.result, kGALabelType.EventTwitterID);
+        kAdvManager advManager = kSceneManager.shareInstance().advManager;
+        advManager.showTwitter(_score);
+        advManager.GASendEvent(kGAViewType.result, kGALabelType.EventTwitterID);
     }
 
     public void btnLine_Click(kButtonControl sender)
     {
-        kSceneManager.shareInstanse().advManager.showLine(_score);
+        kSceneManager.shareInstance().advManager.showLine(_score);
     }
 
     //------------------------------
@@ -85,6 +85,6 @@ class kResultScene : kScene
     //------------------------------
     public void btnAMoAd_Click(kControl sender)
     {
-        kSceneManager.shareInstanse().advManager.showGameSelection();
+        kSceneManager.shareInstance().advManager.showGameSelection();
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class kAnimationButton : kControl
 {
     private Texture[] _textures = null;
-    private float _eplased;
+    private float _elapsed;
     private float _duration;
     private int _curIndex;
     private int _count;
@@ -27,7 +27,7 @@ public class kAnimationButton : kControl
         _methodName  = dataArray[2];
         
         _curIndex = 0;
-        _eplased  = _duration = float.Parse(dataArray[3]);
+        _elapsed  = _duration = float.Parse(dataArray[3]);
 		
     }
     
@@ -51,9 +51,9 @@ public class kAnimationButton : kControl
 		
 		if(_duration > 0)
         {
-            if (_eplased >= _duration)
+            if (_elapsed >= _duration)
             {
-                _eplased = 0;
+                _elapsed = 0;
                 _curIndex++;
                 if (_curIndex >= _count)
                 {
@@ -63,7 +63,7 @@ public class kAnimationButton : kControl
             
             if (Event.current.type == EventType.Repaint)
             {
-                _eplased += Time.deltaTime;
+                _elapsed += Time.deltaTime;
             }
             
             GUI.DrawTexture(_frame, _textures[_curIndex]);

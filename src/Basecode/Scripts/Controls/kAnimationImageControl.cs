@@ -3,7 +3,7 @@ using UnityEngine;
 public class kAnimationImageControl : kControl
 {
     private Texture[] _textures = null;
-    private float _eplased;
+    private float _elapsed;
     private float _duration;
     private int _curIndex;
     private int _count;
@@ -34,7 +34,7 @@ public class kAnimationImageControl : kControl
         _frame = kCommon.convertFrame(dataArray[1],scale,offset);
         
         _curIndex = 0;
-        _eplased  = _duration = float.Parse(dataArray[2]);
+        _elapsed  = _duration = float.Parse(dataArray[2]);
         
     }
     
@@ -44,9 +44,9 @@ public class kAnimationImageControl : kControl
 	    
         if(_duration > 0)
         {
-            if (_eplased >= _duration)
+            if (_elapsed >= _duration)
             {
-                _eplased = 0;
+                _elapsed = 0;
                 _curIndex++;
                 if (_curIndex >= _count)
                 {
@@ -56,7 +56,7 @@ public class kAnimationImageControl : kControl
             
             if (Event.current.type == EventType.Repaint)
             {
-                _eplased += Time.deltaTime;
+                _elapsed += Time.deltaTime;
             }
             
             GUI.DrawTexture(_frame, _textures[_curIndex]);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class kSelectionImageControl : kImageControl
 {
-    private string[] _textures;
+    private string[] _filePaths;
     private Texture2D _curTexture;
     
     public kSelectionImageControl()
@@ -20,14 +20,14 @@ public class kSelectionImageControl : kImageControl
         
         string[] dataArray = data.Split(';');
         
-        _textures = dataArray[0].Split(',');
+        _filePaths = dataArray[0].Split(',');
         _frame    = kCommon.convertFrame(dataArray[1],scale,offset);
     }
 
     
     public void setIndex(int index)
     {
-        _curTexture = (Texture2D)Resources.Load( _textures[index] );
+        _curTexture = (Texture2D)Resources.Load( _filePaths[index] );
     }
     
     //---------------------------------------------------

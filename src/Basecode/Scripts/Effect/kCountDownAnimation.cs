@@ -6,7 +6,7 @@ public class kCountDownAnimation : MonoBehaviour {
 		_arrTexture = new ArrayList();
 		
 		_index = 0;
-		_eplased = 0;
+		_elapsed = 0;
 		
 		for (int i=1; i<4; i++) {
 			Texture2D texture = (Texture2D)Resources.Load("Games/Images/" + i);
@@ -28,11 +28,11 @@ public class kCountDownAnimation : MonoBehaviour {
 			return;
 		}
 		if (Event.current.type == EventType.Repaint) {
-			_eplased += Time.deltaTime;
+			_elapsed += Time.deltaTime;
 		}
 		
-		float dWidth = (238f/2)*_eplased;
-		float dHeight = (264f/2)*_eplased;
+		float dWidth = (238f/2)*_elapsed;
+		float dHeight = (264f/2)*_elapsed;
 		
 		_frame.x = _hWidth - dWidth;
 		_frame.y = _hHeight - dHeight;
@@ -41,8 +41,8 @@ public class kCountDownAnimation : MonoBehaviour {
 		
 		GUI.DrawTexture(_frame, (Texture2D)_arrTexture[_index]);
 
-		if (_eplased >= 1f) {
-			_eplased = 0;
+		if (_elapsed >= 1f) {
+			_elapsed = 0;
 			
 			_frame.width = 0;
 			_frame.height = 0;
@@ -62,7 +62,7 @@ public class kCountDownAnimation : MonoBehaviour {
 	
 	int _index;
 	
-	float _eplased;
+	float _elapsed;
 	
 	Rect _frame;
 	

@@ -10,7 +10,7 @@ public class kRotationAnimationTexture : MonoBehaviour {
 	private Rect _frame;
 	
 	// Animation
-	private float _eplased;
+	private float _elapsed;
 	private float _rot;
 	private int _direct; // 1: 時計 move, -1: 機知move
 	
@@ -60,10 +60,10 @@ public class kRotationAnimationTexture : MonoBehaviour {
 		}
 
 		float delta = Event.current.type == EventType.Repaint ? Time.deltaTime : 0;
-		_eplased += delta;
-		if (_eplased > _duration) {
+		_elapsed += delta;
+		if (_elapsed > _duration) {
 			_direct = _direct * (-1);
-			_eplased = 0;
+			_elapsed = 0;
 		}
 		
 		float angleMove = _maxAngle * delta * _direct;

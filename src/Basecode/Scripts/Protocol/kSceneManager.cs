@@ -7,7 +7,7 @@ using System.Xml;
 
 public class kSceneManager : MonoBehaviour 
 {
-    private static kSceneManager s_Instanse = null;
+    private static kSceneManager s_Instance = null;
     [SerializeField]
     private kAdvManager _advManager;
 
@@ -24,31 +24,31 @@ public class kSceneManager : MonoBehaviour
     private float _heightScreen;
 
     public static bool GetSound() {
-        return s_Instanse.isSoundOn;
+        return s_Instance.isSoundOn;
     }
 
     public static void SetSound(bool isOn) {
-        s_Instanse._isSoundOn = isOn;
+        s_Instance._isSoundOn = isOn;
     }
 
-    public static kSceneManager shareInstanse() {
-        return s_Instanse;
+    public static kSceneManager shareInstance() {
+        return s_Instance;
     }
 
     public static void ChangeTopScene() {
-        s_Instanse.ShowScene(kSceneType.TopScene);
+        s_Instance.ShowScene(kSceneType.TopScene);
     }
 
     public static void ChangeResultScene(int score) {
-        s_Instanse.ShowResultScene(score); 
+        s_Instance.ShowResultScene(score); 
     }
 
     public static void ChangeGameScene() {
-        s_Instanse.ShowScene(kSceneType.GameScene);
+        s_Instance.ShowScene(kSceneType.GameScene);
     }
 
     public static void ChangeManualScene() {
-        s_Instanse.ShowScene(kSceneType.ManualScene);
+        s_Instance.ShowScene(kSceneType.ManualScene);
     }
 
     public static void ChangeContinueScene(float velocity, float distance, float nextDistance) {
@@ -57,19 +57,19 @@ public class kSceneManager : MonoBehaviour
             PlayerPrefs.SetFloat("kDistance", distance);
             PlayerPrefs.SetFloat("kNextDistance", nextDistance);
             PlayerPrefs.SetInt("kIsContinue", 1);
-            s_Instanse.ShowScene(kSceneType.ContinueScene);
+            s_Instance.ShowScene(kSceneType.ContinueScene);
         }
         else {
             PlayerPrefs.SetFloat("kVelocity", 0);
             PlayerPrefs.SetFloat("kDistance", 0);
             PlayerPrefs.SetFloat("kNextDistance", 0);
             PlayerPrefs.SetInt("kIsContinue", 0);
-            s_Instanse.ShowResultScene((int)distance);
+            s_Instance.ShowResultScene((int)distance);
         }
     }
     
     public static kScene GetCurrentScene() {
-        return s_Instanse._currScene;
+        return s_Instance._currScene;
     }
     
     public bool isSoundOn {
@@ -100,8 +100,8 @@ public class kSceneManager : MonoBehaviour
             _isTouchDevice = false;
         }
         
-        if (s_Instanse == null) {
-            s_Instanse = this;
+        if (s_Instance == null) {
+            s_Instance = this;
             DontDestroyOnLoad(gameObject);
         }
         else {
@@ -126,7 +126,7 @@ public class kSceneManager : MonoBehaviour
         _advManager.GASendView(kGAViewType.top);
         
         // First time access this game display TopScene
-        s_Instanse.ShowScene(kSceneType.TopScene);
+        s_Instance.ShowScene(kSceneType.TopScene);
     }
 
     public void Update() {
@@ -245,7 +245,7 @@ public class kSceneManager : MonoBehaviour
                 _advManager.showAdvResultScene();
             }
             else if (_currSceneType == kSceneType.ContinueScene) {
-                _advManager.showAdvContinuScene();
+                _advManager.showAdvContinueScene();
                 ((kContinueScene)_currScene).setup();
             }
         }

@@ -20,26 +20,26 @@ class kTopScene : kScene
     
     public void btnGameSelection_Click(kButtonControl sender) 
     {
-        kSceneManager.shareInstanse().advManager.showGameSelection();
+        kSceneManager.shareInstance().advManager.showGameSelection();
     }
 
     public void btnMrdAstaWall_Click(kButtonControl sender) 
     {
-        kSceneManager.shareInstanse().advManager.showMrdAstaWall();
+        kSceneManager.shareInstance().advManager.showMrdAstaWall();
     }
     
     public void btnManual_Click(kButtonControl sender) 
     {
         kSceneManager.ChangeManualScene();
 
-        kAdvManager adv = kSceneManager.shareInstanse().advManager;
+        kAdvManager adv = kSceneManager.shareInstance().advManager;
         adv.GASendEvent(kGAViewType.top, kGALabelType.EventHowToID);
         adv.GASendView(kGAViewType.howto);
     }
 
     public void btnReview_Click(kButtonControl sender) 
     {
-        kAdvManager adv = kSceneManager.shareInstanse().advManager;
+        kAdvManager adv = kSceneManager.shareInstance().advManager;
 
         // Show review web
         adv.showReview();
@@ -50,7 +50,7 @@ class kTopScene : kScene
     
     public void btnTwitter_Click(kButtonControl sender) 
     {
-        kAdvManager adv = kSceneManager.shareInstanse().advManager;
+        kAdvManager adv = kSceneManager.shareInstance().advManager;
 
         adv.showTwitter();
         
@@ -65,7 +65,7 @@ class kTopScene : kScene
 
     public void btnLeaderboard_Click(kButtonControl sender) 
     {
-        kAdvManager adv = kSceneManager.shareInstanse().advManager;
+        kAdvManager adv = kSceneManager.shareInstance().advManager;
 
         adv.showLeaderboard();
 
@@ -76,7 +76,7 @@ class kTopScene : kScene
     
     public void btnMiberixGame_Click(kButtonControl sender) 
     {
-        kAdvManager adv = kSceneManager.shareInstanse().advManager;
+        kAdvManager adv = kSceneManager.shareInstance().advManager;
 
         adv.showMiberixGame();
         
@@ -87,6 +87,6 @@ class kTopScene : kScene
 
     public void btnGamefeat_Click(kButtonControl sender) 
     {
-        kSceneManager.shareInstanse().advManager.showGameFeat();
+        kSceneManager.shareInstance().advManager.showGameFeat();
     }
 }

@@ -17,12 +17,12 @@ class kCommon
     // 座標文字入力する.
     // string type帰る.
     // 文字形式：　** , **
-    public static Vector2 convertPosistion(string strPos)
+    public static Vector2 convertPosition(string strPos)
     {
-        return convertPosistion(strPos, 1);
+        return convertPosition(strPos, 1);
     }
 
-    public static Vector2 convertPosistion(string strPos, float scale)
+    public static Vector2 convertPosition(string strPos, float scale)
     {
         string[] posArr = strPos.Split(',');
 

@@ -30,7 +30,7 @@ namespace GiantRun {
 		private float _velocity;
 		
 		// 増加した速度
-		private float _addeVelocity;
+		private float _addedVelocity;
 		
 		// 助走による増加時間
 		private float _eVelocity;
@@ -100,7 +100,7 @@ namespace GiantRun {
 
 			// 初期 
 			_velocity = _minVelocity; // default速度 
-			_addeVelocity = 0;	// 増加速度
+			_addedVelocity = 0;	// 増加速度
 			
 			// アニメ setting
 			foreach(AnimationState item in _playerModel.animation){
@@ -145,7 +145,7 @@ namespace GiantRun {
 					// 床上歩いている際の速度管理
 					_eVelocity += delta;
 					if (_eVelocity >= _dVelocity) {
-						_velocity = _minVelocity + _addeVelocity;
+						_velocity = _minVelocity + _addedVelocity;
 						_playerModel.animation[getAnimationName(PlayerState.Run)].speed = (2f/5f);
 						_eVelocity = 0;
 					}
@@ -240,9 +240,9 @@ namespace GiantRun {
 
 		// 障害物に当たった際、速度down
 		public void speedUp() {
-			_addeVelocity -= (1f/20f);
-			if (_addeVelocity < (-1f)) {
-				_addeVelocity = -1f;
+			_addedVelocity -= (1f/20f);
+			if (_addedVelocity < (-1f)) {
+				_addedVelocity = -1f;
 			}
 		}
 
