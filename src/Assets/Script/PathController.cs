@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GiantRun;
 using System;
 
 public class PathController : MonoBehaviour {
@@ -133,7 +132,7 @@ public class PathController : MonoBehaviour {
 		// 橋 end check
 		GameObject first = (GameObject)_arrBridge[0];
 		Vector3 firstPos = first.transform.position;
-		if (firstPos.z <= (-15f/10f)) {
+		if (firstPos.z <= -1.5f) {
 			Destroy(first);
 			_arrBridge.RemoveAt(0);
 			createBridge();
@@ -285,7 +284,7 @@ public class PathController : MonoBehaviour {
 		if (_state == PathState.None) {
 			isBroken = false;
 		} else {
-			isBroken = (UnityEngine.Random.Range(0, 10) < 1f)? true : false;
+			isBroken = UnityEngine.Random.Range(0, 10) < 1;
 		}
 
 		// 壊れた橋
@@ -318,7 +317,7 @@ public class PathController : MonoBehaviour {
 		// 橋ARY
 		_arrBridge.Add(bridgeObj);
 
-		_currPosition.z += (13f/10f);
+		_currPosition.z += 1.3f;
 	}
 
 	// 障害物生成
@@ -354,19 +353,19 @@ public class PathController : MonoBehaviour {
 
 		// 位置を設定
 		float zPos = 0f;
-		float beforeBridgeZPos = _currPosition.z - (13f/10f);
+		float beforeBridgeZPos = _currPosition.z - 1.3f;
 		if (_isCreateBroken) {
-			bool isHead = UnityEngine.Random.Range(0, 9) < 5? false : true;
+			bool isHead = UnityEngine.Random.Range(0, 9) >= 5;
 			if (isHead) {
-				zPos = beforeBridgeZPos + UnityEngine.Random.Range((float)(1f/10f)*4.5f, (float)(1f/10f)*6.5f); // 0.45f, 0.65f
+				zPos = beforeBridgeZPos + UnityEngine.Random.Range(0.45f, 0.65f);
 			}
 			else {
-				zPos = beforeBridgeZPos + UnityEngine.Random.Range((float)(1f/10f)*-6.5f, (float)(1f/10f)*-4f); //-0.65f, -0.4f
+				zPos = beforeBridgeZPos + UnityEngine.Random.Range(-0.65f, -0.4f);
 			}
 			
 		}
 		else {
-			zPos = beforeBridgeZPos + UnityEngine.Random.Range((float)(1f/10f)*-6.5f, (float)(1f/10f)*6.5f); //-0.65f, 0.65f
+			zPos = beforeBridgeZPos + UnityEngine.Random.Range(-0.65f, 0.65f);
 		}
 
 		obstacleObj.setZPosition(zPos);
@@ -384,6 +383,6 @@ public class PathController : MonoBehaviour {
 		// 地面ARY
 		_arrPath.Add(grassPath);
 		
-		_currPosGrass.z += (2f/1f);
+		_currPosGrass.z += 2f;
 	}
 }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using System.Security.Cryptography;
-using GiantRun;
 
 namespace GiantRun {
 	public class PlayerCollider : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Security.Cryptography;
 
 namespace GiantRun {
 	public class PlayerController : MonoBehaviour {
@@ -146,7 +145,7 @@ namespace GiantRun {
 					_eVelocity += delta;
 					if (_eVelocity >= _dVelocity) {
 						_velocity = _minVelocity + _addedVelocity;
-						_playerModel.animation[getAnimationName(PlayerState.Run)].speed = (2f/5f);
+						_playerModel.animation[getAnimationName(PlayerState.Run)].speed = 0.4f;
 						_eVelocity = 0;
 					}
 				}
@@ -160,14 +159,14 @@ namespace GiantRun {
 				Vector3 pos = _playerModel.transform.position;
 				
 				// 落ちた
-				if (pos.y < 50f/1000f) { 
+				if (pos.y < 0.05f) { 
 					state = PlayerState.Fall;
 					_isGamePlay = false;
 					
 					_gameCTRL.PlayerDead();
 				}
 				// 捕まった
-				else if (pos.z <= (25f/100f)) {
+				else if (pos.z <= 0.25f) {
 					state = PlayerState.Beatup;
 					_isGamePlay = false;
 					
@@ -194,12 +193,12 @@ namespace GiantRun {
 		// 速度アップ		
 		public void AddVelocity() {
 			if (_state == PlayerState.Run) {
-				_velocity += (1f/10f);
+				_velocity += 0.1f;
 				if (_velocity >= _maxVelocity) {
 					_velocity = _maxVelocity;
 				}
 				
-				_playerModel.animation[getAnimationName(PlayerState.Run)].speed = (2f/5f) + _velocity / 5f;
+				_playerModel.animation[getAnimationName(PlayerState.Run)].speed = 0.4f + _velocity / 5f;
 				_eVelocity = 0f;
 			}
 		}
@@ -240,8 +239,8 @@ namespace GiantRun {
 
 		// 障害物に当たった際、速度down
 		public void speedUp() {
-			_addedVelocity -= (1f/20f);
-			if (_addedVelocity < (-1f)) {
+			_addedVelocity -= 0.05f;
+			if (_addedVelocity < -1f) {
 				_addedVelocity = -1f;
 			}
 		}
@@ -267,11 +266,11 @@ namespace GiantRun {
 		public void resetPlayer(Vector3 posBreakBridge) {
 			state = PlayerState.Run;
 			_playerModel.rigidbody.velocity = Vector3.zero;
-			Vector3 pos = new Vector3(0f, 61f/100f, 150f/100f);
+			Vector3 pos = new Vector3(0f, 0.61f, 1.5f);
 			
 			// 壊れた橋
-			if (posBreakBridge.x != -1f && posBreakBridge.z-(25f/100f) <= pos.z && pos.z <= posBreakBridge.z+(25f/100f)) {
-				pos.z += (35f/100f);
+			if (posBreakBridge.x != -1f && posBreakBridge.z-0.25f <= pos.z && pos.z <= posBreakBridge.z+0.25f) {
+				pos.z += 0.35f;
 			}
 
 			_playerModel.transform.position = pos;			
