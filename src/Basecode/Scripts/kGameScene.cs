@@ -2,7 +2,6 @@ using UnityEngine;
 
 using System.IO;
 using System.Xml;
-using System.Xml.Serialization;
 
 class kGameScene : kScene
 {
@@ -142,7 +141,7 @@ class kGameScene : kScene
     }
     
     public void setGems(int gem){
-    	((kLabelControl)_controls[3]).text = "" + gem.ToString() + "x";
+    	((kLabelControl)_controls[3]).text = "" + gem + "x";
     }
     
     private void hiddenStopScene(bool isHidden)

@@ -16,7 +16,7 @@ class kResultScene : kScene
         _score = score;
         ((kLabelControl)_controls[1]).text = score.ToString() + "m";
         ((kLabelControl)_controls[2]).text = "Best: " + kCommon.getBestScore() + "m";
-        kSelectionImageControl image = ((kSelectionImageControl)_controls[3]);
+        kSelectionImageControl image = (kSelectionImageControl)_controls[3];
         if (_score < 100)
         {
             image.setIndex(0);

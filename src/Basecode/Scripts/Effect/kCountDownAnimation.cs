@@ -46,8 +46,8 @@ public class kCountDownAnimation : MonoBehaviour {
 			
 			_frame.width = 0;
 			_frame.height = 0;
-			_frame.x = Screen.width/2;
-			_frame.y = Screen.height/2;
+			_frame.x = _hWidth;
+			_frame.y = _hHeight;
 			
 			_index += 1;
 			

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using System.Reflection;
-
 public abstract class kProtocol
 {
     protected kProtocol()
@@ -10,7 +8,6 @@ public abstract class kProtocol
 
     public virtual bool respondsToSelector(string sel)
     {
-        MethodInfo method = this.GetType().GetMethod(sel);
-        return method == null ? false : true;
+        return this.GetType().GetMethod(sel) != null;
     }
 }

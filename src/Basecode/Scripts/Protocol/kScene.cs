@@ -11,7 +11,7 @@ public class kScene : kProtocol {
     protected float _scale;
     protected Vector2 _scaleOffset;
     private const float s_BaseOffsetBound = 30f;
-    private static float s_OffsetBound = 30;
+    private static float s_OffsetBound = s_BaseOffsetBound;
 
     public kScene() {
         throw new ArgumentException("Doesn't support this method");
@@ -253,7 +253,7 @@ public class kScene : kProtocol {
             kButtonControl sender = (kButtonControl)ctrl;
             sender.state = kControlState.Normal;
 
-            System.Reflection.MethodInfo method = GetType().GetMethod(((kButtonControl)ctrl).methodName);
+            System.Reflection.MethodInfo method = GetType().GetMethod(sender.methodName);
             if (method != null) 
             {
                 object[] args = { ctrl };
@@ -264,8 +264,8 @@ public class kScene : kProtocol {
         {
             kSwitchButtonControl sender = (kSwitchButtonControl)ctrl;
             sender.state = kControlState.Normal;
-            Debug.Log("DDDD " + ((kSwitchButtonControl)ctrl).methodName);
-            System.Reflection.MethodInfo method = GetType().GetMethod(((kSwitchButtonControl)ctrl).methodName);
+            Debug.Log("DDDD " + sender.methodName);
+            System.Reflection.MethodInfo method = GetType().GetMethod(sender.methodName);
             if (method != null) 
             {
                 object[] args = { ctrl };

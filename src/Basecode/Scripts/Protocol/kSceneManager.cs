@@ -262,10 +262,7 @@ public class kSceneManager : MonoBehaviour
     // --------------------------- //
 
     private string xmlFilename(kSceneType sceneType) {
-        string filename = null;
-        filename = "Basecode/Datas/" + sceneType.ToString();
-
-        return filename;
+        return "Basecode/Datas/" + sceneType.ToString();
     }
 
     /// <summary>

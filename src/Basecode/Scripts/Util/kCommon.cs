@@ -144,8 +144,7 @@ class kCommon
     public static Color convertColor(string data)
     {
         string[] pColor = data.Split(',');
-        Color output = new Color(float.Parse(pColor[0]), float.Parse(pColor[1]), float.Parse(pColor[2]), float.Parse(pColor[3]));
-        return output;
+        return new Color(float.Parse(pColor[0]), float.Parse(pColor[1]), float.Parse(pColor[2]), float.Parse(pColor[3]));
     }
 
     /// <summary>
