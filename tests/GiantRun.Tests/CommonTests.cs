@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 17: kCommon.
+// kCommon.
 public class CommonTests
 {
     [Fact]

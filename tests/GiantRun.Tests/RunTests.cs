@@ -2,7 +2,7 @@ using GiantRun;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 and 5-15: a run in GameScene, its game over, pause, continue and result.
+// A run in GameScene, its game over, pause, continue and result.
 public class RunTests
 {
     private const string Java = "java: com.syrovik.kadvmanager.kAdvController.";

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-5, 13 and 14 (kSceneManager): the top screen, its services and the ad/analytics bridge.
+// kSceneManager: the top screen, its services and the ad/analytics bridge.
 public class TopSceneTests
 {
     private const string Java = "java: com.syrovik.kadvmanager.kAdvController.";

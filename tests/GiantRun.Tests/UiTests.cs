@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 16: the UI library (controls from layout strings, kScene touches, kView, kProtocol).
+// The UI library (controls from layout strings, kScene touches, kView, kProtocol).
 public class UiTests
 {
     private class ClickScene : kScene
