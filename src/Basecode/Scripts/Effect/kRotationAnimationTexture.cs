@@ -12,7 +12,7 @@ public class kRotationAnimationTexture : MonoBehaviour {
 	// Animation
 	private float _elapsed;
 	private float _rot;
-	private int _direct; // 1: 時計 move, -1: 機知move
+	private int _direct; // 1: 時計 move, -1: 反時計 move
 	
 	// 中心点
 	private Vector2 _center;
